@@ -1,0 +1,285 @@
+using System.IO;
+using System.Xml.Linq;
+using Morph.CSContracts;
+using Morph.CSContracts.Analysis;
+using Morph.CSContracts.Util;
+using Morph.FSContracts;
+
+/// <summary>
+/// Settings that determine how a data source is read and displayed:
+/// the source itself, the analysis view, the column settings and the item settings,
+/// persisted to and from XML.
+/// </summary>
+internal sealed class DataSourceSettings : IXmlPersistable {
+
+    #region Constructors
+
+    public DataSourceSettings() {
+    }
+
+    public DataSourceSettings(string path) : this() {
+        SetFilePath(path);
+    }
+
+    #endregion
+    #region Name
+
+    public string GetName() => name;
+
+    private void SetName(string e) {
+        name = e;
+    }
+
+    #endregion
+    #region DataSource
+
+    public DataSourceState GetDataSource() => dataSource;
+
+    public void SetDataSource(DataSourceState e) {
+        dataSource = e;
+    }
+
+    #endregion
+    #region AnalysisView
+
+    public AnalysisView GetAnalysisView() => analysisView;
+
+    public void SetAnalysisView(AnalysisView e) {
+        analysisView = e;
+    }
+
+    #endregion
+    #region ColumnSettings
+
+    public ColumnSettings GetColumnSettings() => columnSettings;
+
+    public void SetColumnSettings(ColumnSettings e) {
+        columnSettings = e;
+    }
+
+    #endregion
+    #region ItemSettings
+
+    public ExportRequest GetItemSettings() => itemSettings;
+
+    public void SetItemSettings(ExportRequest e) {
+        itemSettings = e;
+    }
+
+    #endregion
+    #region FilePath
+
+    public string GetFilePath() => filePath;
+
+    public void SetFilePath(string e) {
+        filePath = e;
+    }
+
+    /// <summary>
+    /// An empty string counts the same as no path.
+    /// </summary>
+    public bool HasFilePath() => !string.IsNullOrEmpty(GetFilePath());
+    #endregion
+    #region DatasetBacking
+
+    public Dataset? GetDataset() => dataset;
+
+    /// <summary>
+    /// Setting the dataset also brings the column settings in line with its fields, so callers must
+    /// not reuse an older column list afterwards.
+    /// </summary>
+    public void SetDataset(Dataset? value) {
+        dataset = value;
+        SynchColumnSettings(dataset);
+    }
+
+    #endregion
+    #region DataSourceSettings Methods
+
+    /// <summary>
+    /// Gets the file name, or the name of the selected input if there is no file path.
+    /// </summary>
+    public string GetDisplayName() {
+        // Without a file path the name comes from the input selection rather than the settings
+        // file.
+        if (string.IsNullOrEmpty(GetFilePath())) {
+            return GetDisplayNameWithoutExtension();
+        }
+        return FileSystemUtil.SafeGetFileName(GetFilePath());
+    }
+
+    public string GetDisplayNameWithoutExtension() {
+        // When dwt() is false there is no file input, and a fixed resource text is returned
+        // instead of a file name.
+        if (GetDataSource().dwt()) {
+            if (!GetDataSource().dwu().ayg().IsEmpty()) {
+                return Path.GetFileName(GetDataSource().dwu().ayg().GetDisplayName());
+            }
+            return string.Empty;
+        }
+        return ResourceNames.rn(1749347013);
+    }
+
+    public string GetFileNameWithoutExtension() {
+        if (GetDataSource().dwt()) {
+            if (!GetDataSource().dwu().ayg().IsEmpty()) {
+                return GetDataSource().dwu().ayg().GetDisplayNameWithoutExtension();
+            }
+            return string.Empty;
+        }
+        return ResourceNames.rn(1749347013);
+    }
+
+    public string GetDirectoryPath() {
+        if (GetDataSource().dwt()) {
+            // Both multiple modes keep their files in FolderPath, so only the single mode derives
+            // the folder from its file path.
+            if (GetDataSource().dwu().ayg().GetSelectionMode() != SelectionMode.Single) {
+                return GetDataSource().dwu().ayg().FolderPath;
+            }
+            return Path.GetDirectoryName(GetDataSource().dwu().ayg().GetSingleFilePath());
+        }
+        return string.Empty;
+    }
+
+    public bool IsSingleFile => GetDataSource().dwt() && GetDataSource().dwu().ayg().GetSelectionMode() == SelectionMode.Single;
+
+    /// <summary>
+    /// Reads the settings from an XElement.
+    /// </summary>
+    public void Read(XElement surveyFormatElement) {
+        SetName(XmlUtil.GetXAttributeValue(surveyFormatElement, ResourceNames.rn(1749347043)));
+
+        // The data source is always read, even when its element is missing; the other parts are
+        // read only when their element exists and otherwise keep their current values.
+        GetDataSource().awx(surveyFormatElement.Element(ResourceNames.rn(1749347069)));
+
+        if (surveyFormatElement.Element(ResourceNames.rn(1749346830)) != null) {
+            GetAnalysisView().Read(surveyFormatElement.Element(ResourceNames.rn(1749346830)), true);
+        }
+        if (surveyFormatElement.Element(ResourceNames.rn(1749346845)) != null) {
+            GetColumnSettings().Read(surveyFormatElement.Element(ResourceNames.rn(1749346845)));
+        }
+
+        if (surveyFormatElement.Element(ResourceNames.rn(1749346863)) != null) {
+            GetItemSettings().__n1ba0b4a58cccfff9e0e5c19d(surveyFormatElement.Element(ResourceNames.rn(1749346863)));
+        }
+    }
+
+    /// <summary>
+    /// Saves the settings to an XElement.
+    /// </summary>
+    public XElement Save(string elementName) {
+        // The name attribute is written as the assembly version, not the stored name, so a saved
+        // file records the version that wrote it.
+        var returnValue = new XElement(elementName,
+                XmlUtil.CreateAttribute(ResourceNames.rn(1749347043), ProtectedAttributes.GetAssemblyVersion()),
+                GetDataSource().awx(ResourceNames.rn(1749347069)),
+                GetAnalysisView().Save(ResourceNames.rn(1749346830), true),
+                GetColumnSettings().Save(ResourceNames.rn(1749346845)));
+
+        if (GetItemSettings() != null) {
+            returnValue.Add(GetItemSettings().__n1ba0b4a58cccfff9e0e5c19d(ResourceNames.rn(1749346863)));
+        }
+        return returnValue;
+    }
+
+    public void LoadFile(string path) {
+        // A missing file leaves the current settings untouched and raises no error.
+        if (!File.Exists(path)) {
+            return;
+        }
+        var doc = XDocument.Load(path);
+        // If the root element has a different name, Read is passed null.
+        Read(doc.Element(ResourceNames.rn(1749346864)));
+    }
+
+    public void SaveFile(string e) {
+        var element = Save(ResourceNames.rn(1749346864));
+        var doc = new XDocument(element);
+        doc.Save(e);
+    }
+
+    /// <summary>
+    /// The dataset and file path are not copied; the clone starts with neither.
+    /// </summary>
+    public DataSourceSettings Clone2() {
+        var returnValue = new DataSourceSettings();
+        returnValue.SetDataSource(GetDataSource().dwv());
+        returnValue.SetAnalysisView(GetAnalysisView().Clone());
+        returnValue.SetColumnSettings(GetColumnSettings().aik());
+        returnValue.SetItemSettings(GetItemSettings()?.dxd());
+        return returnValue;
+    }
+
+    public bool IsSameSource(DataSourceSettings e) {
+        // Only the file selection is compared; view, column and item settings do not affect the
+        // result.
+        return (e!=null) && (IsSameSelection(e.GetDataSource().dwu().ayg()));
+    }
+
+    public bool IsSameSelection(FileSelection e) {
+        if (e == null) {
+            return false;
+        }
+        var thisSettings = GetDataSource().dwu().ayg();
+        // Fields that belong to another mode are ignored, so stale values left from an earlier
+        // mode do not make two selections differ.
+        var returnValue = (thisSettings.GetSelectionMode() == e.GetSelectionMode()); 
+        if (returnValue) {
+            if (thisSettings.GetSelectionMode() == SelectionMode.Single) {
+                returnValue = thisSettings.GetSingleFilePath()==e.GetSingleFilePath();
+            } else {
+                // File names are compared as sets, so the same files in another order still count
+                // as the same selection.
+                returnValue = (thisSettings.FolderPath== e.FolderPath
+                         && CollectionUtil.AreSetsEqual(thisSettings.GetFileNames(), e.GetFileNames())
+                         && thisSettings.GetSearchText() == e.GetSearchText()
+                         && thisSettings.GetSearchExtension() == e.GetSearchExtension() 
+                         && thisSettings.GetSearchMode() == e.GetSearchMode()); 
+            }    
+        }
+        return returnValue;
+    }
+    #endregion
+    #region SynchColumnSettings
+
+    /// <summary>
+    /// With no dataset or zero width all column settings are dropped; otherwise entries for missing
+    /// fields are removed and new fields are appended, keeping existing entries and their order.
+    /// </summary>
+    private void SynchColumnSettings(Dataset? e) {
+        if (e != null && e.Width > 0) {
+            // Walks backwards so removing an entry does not shift the ones still to be checked.
+            for (int i = GetColumnSettings().Count - 1; i >= 0; i--) {
+                if(e.FindField(GetColumnSettings()[i].Name) == null) {
+                    GetColumnSettings().Remove(GetColumnSettings()[i]);
+                }
+            }
+
+            for (int i = 0; i <= e.Fields.Length - 1; i++) {
+                var fieldName = e.Fields[i].Name;
+                if (GetColumnSettings().aik(fieldName) == null) {
+                    GetColumnSettings().Add(new FieldEntry(fieldName));
+                }
+            }
+        } else {
+            GetColumnSettings().Clear();
+        }
+    }
+
+    #endregion
+    #region Fields
+
+    private Dataset? dataset;
+    private string name = string.Empty;
+    private DataSourceState dataSource = new DataSourceState();
+    private AnalysisView analysisView = new AnalysisView() { LayoutMode = default(AnalysisViewLayoutMode) };
+    private ColumnSettings columnSettings = new ColumnSettings();
+
+    private ExportRequest itemSettings = new ExportRequest();
+
+    private string filePath = string.Empty;
+
+    #endregion
+}
