@@ -152,7 +152,7 @@ internal sealed class DataSourceSettings : IXmlPersistable {
 
         // The data source is always read, even when its element is missing; the other parts are
         // read only when their element exists and otherwise keep their current values.
-        GetDataSource().awx(surveyFormatElement.Element(ResourceNames.rn(1749347069)));
+        GetDataSource().Read(surveyFormatElement.Element(ResourceNames.rn(1749347069)));
 
         if (surveyFormatElement.Element(ResourceNames.rn(1749346830)) != null) {
             GetAnalysisView().Read(surveyFormatElement.Element(ResourceNames.rn(1749346830)), true);
@@ -162,7 +162,7 @@ internal sealed class DataSourceSettings : IXmlPersistable {
         }
 
         if (surveyFormatElement.Element(ResourceNames.rn(1749346863)) != null) {
-            GetItemSettings().__n1ba0b4a58cccfff9e0e5c19d(surveyFormatElement.Element(ResourceNames.rn(1749346863)));
+            GetItemSettings().Read(surveyFormatElement.Element(ResourceNames.rn(1749346863)));
         }
     }
 
@@ -174,12 +174,12 @@ internal sealed class DataSourceSettings : IXmlPersistable {
         // file records the version that wrote it.
         var returnValue = new XElement(elementName,
                 XmlUtil.CreateAttribute(ResourceNames.rn(1749347043), ProtectedAttributes.GetAssemblyVersion()),
-                GetDataSource().awx(ResourceNames.rn(1749347069)),
+                GetDataSource().Save(ResourceNames.rn(1749347069)),
                 GetAnalysisView().Save(ResourceNames.rn(1749346830), true),
                 GetColumnSettings().Save(ResourceNames.rn(1749346845)));
 
         if (GetItemSettings() != null) {
-            returnValue.Add(GetItemSettings().__n1ba0b4a58cccfff9e0e5c19d(ResourceNames.rn(1749346863)));
+            returnValue.Add(GetItemSettings().Save(ResourceNames.rn(1749346863)));
         }
         return returnValue;
     }
@@ -205,10 +205,10 @@ internal sealed class DataSourceSettings : IXmlPersistable {
     /// </summary>
     public DataSourceSettings Clone2() {
         var returnValue = new DataSourceSettings();
-        returnValue.SetDataSource(GetDataSource().dwv());
+        returnValue.SetDataSource(GetDataSource().Clone());
         returnValue.SetAnalysisView(GetAnalysisView().Clone());
-        returnValue.SetColumnSettings(GetColumnSettings().aik());
-        returnValue.SetItemSettings(GetItemSettings()?.dxd());
+        returnValue.SetColumnSettings(GetColumnSettings().Clone());
+        returnValue.SetItemSettings(GetItemSettings()?.Clone());
         return returnValue;
     }
 

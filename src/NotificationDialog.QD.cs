@@ -36,10 +36,10 @@ internal sealed class DragItemBorder : Border
         // column for the toggle bar.
         WpfUtil.AddGridColumns(_grid, new GridLength[] { GridLength.Auto, new GridLength(1, GridUnitType.Star), new GridLength(58) });
         Child = _grid;
-        _icon = TimerFactory.Create((ImageSource)null, 16, 16, new Thickness(5, 5, 0, 5), HorizontalAlignment.Left, VerticalAlignment.Center, null);
+        _icon = TimerFactory.CreateImage((ImageSource)null, 16, 16, new Thickness(5, 5, 0, 5), HorizontalAlignment.Left, VerticalAlignment.Center, null);
         _icon.AllowDrop = true;
         WpfUtil.AddToGrid(_icon, _grid, 0, 0, 1, 1);
-        _label = TimerFactory.Create(string.Empty, new Thickness(5), HorizontalAlignment.Stretch, VerticalAlignment.Center, false, true, false, null);
+        _label = TimerFactory.CreateTextBlock(string.Empty, new Thickness(5), HorizontalAlignment.Stretch, VerticalAlignment.Center, false, true, false, null);
         _label.AllowDrop = true;
         WpfUtil.AddToGrid(_label, _grid, 1, 0, 1, 1);
         OrientedToggleBar toggleBar = new OrientedToggleBar();

@@ -20,11 +20,11 @@ internal sealed class SettingsWindow : LocalizedWindow
       Title = Localizer.Localize("Quick Tutorial");
 
       WpfUtil.AddGridRow(BottomGrid, GridLength.Auto, null);
-      _showOnStartBlock = TimerFactory.Create(GetText(ResourceNames.Get(1749351715)), false, new Thickness(10, 0, 10, 10), null, HorizontalAlignment.Left, VerticalAlignment.Center, ShowOnStartCheck_Click, ShowOnStartCheck_Click);
+      _showOnStartBlock = TimerFactory.Create(GetText(ResourceNames.rn(1749351715)), false, new Thickness(10, 0, 10, 10), null, HorizontalAlignment.Left, VerticalAlignment.Center, ShowOnStartCheck_Click, ShowOnStartCheck_Click);
       WpfUtil.AddToGrid(_showOnStartBlock, BottomGrid, 0, 1, 1, 1);
       // Set after the handlers are attached; the IsLoaded guard in the handler keeps this initial
       // assignment from writing back to the settings.
-      _showOnStartBlock.IsChecked = !AppSettings.GetSettings().ShowQuickTutorial;
+      _showOnStartBlock.IsChecked = !AppSettings.GetInstance().ShowQuickTutorial;
    }
 
    private void ShowOnStartCheck_Click(object sender, RoutedEventArgs e)
@@ -34,7 +34,7 @@ internal sealed class SettingsWindow : LocalizedWindow
       if (IsLoaded)
       {
          // Checked means "don't show again", so the stored value is the negation of the check box.
-         AppSettings.GetSettings().ShowQuickTutorial = !_showOnStartBlock.IsChecked.Value;
+         AppSettings.GetInstance().ShowQuickTutorial = !_showOnStartBlock.IsChecked.Value;
       }
    }
 

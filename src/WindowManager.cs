@@ -15,7 +15,7 @@ internal sealed class WindowManager
 {
     private MainWindow _mainWindow;
 
-    private Configuration _configuration;
+    private AppSettings _configuration;
 
     private SearchDatasetWindow? _searchDatasetWindow;
 
@@ -69,7 +69,7 @@ internal sealed class WindowManager
         _cellProfilerWindow = value;
     }
 
-    public void SetMainWindowAndConfiguration(MainWindow mainWindow, Configuration configuration)
+    public void SetMainWindowAndConfiguration(MainWindow mainWindow, AppSettings configuration)
     {
         SetMainWindow(mainWindow);
         _configuration = configuration;

@@ -126,8 +126,8 @@ public static class WpfHelpers
     }
 
     /// <summary>
-    /// Keeps at most the first three lines, each cut to 150 characters with an ellipsis. Null,
-    /// empty or single-line text gives an empty string.
+    /// Keeps at most the first three lines, each cut to 150 characters with an ellipsis; single-line
+    /// text is cut the same way. Null or empty text gives an empty string.
     /// </summary>
     public static string TruncateLines(string me)
     {
@@ -163,6 +163,7 @@ public static class WpfHelpers
 
                 return string.Join(Environment.NewLine, lines);
             }
+            return StringUtil.AbbreviateWithEllipsis(me, 150);
         }
         return string.Empty;
     }

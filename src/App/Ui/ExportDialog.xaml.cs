@@ -80,6 +80,7 @@ namespace App.Ui
             {
                 SetExportFormat(GetExportRequest().GetFormat());
                 SetPath(GetExportRequest().GetPath());
+                SetAllFields(GetExportRequest().GetAllFields());
 
                 delimitedPanel.LoadOptions(GetExportRequest().GetDelimitedOptions());
                 datasetPanel.LoadOptions(GetExportRequest().GetDatasetOptions());
@@ -125,7 +126,7 @@ namespace App.Ui
             if (!pathBox.Validate(true, null)) { return false; }
             // On failure each validator is given a callback that switches to the tab that holds
             // the bad input.
-            if (!m_activeOptions.Validate(ShowOptionsTab)) { return false; }
+            if (!m_activeOptions.Start(ShowOptionsTab)) { return false; }
             if (!IsAllFields() && !fieldList.Validate(ShowFieldsTab)) { return false; }
 
             return true;
@@ -146,7 +147,7 @@ namespace App.Ui
             {
                 m_activeOptions = delimitedPanel;
             }
-            m_activeOptions.Load();
+            m_activeOptions.Start();
 
             // A throwaway options object of the matching type supplies the file filter and default
             // extension for the path box.
@@ -199,7 +200,7 @@ namespace App.Ui
 
         private void browseButton_Click(object sender, RoutedEventArgs e)
         {
-            ExportLauncher.Launch(GetPath(), pathBox.GetFilter());
+            ValueSelector.OpenFile(GetPath(), pathBox.GetDefaultExtension());
         }
 
         private void okButton_Click(object sender, RoutedEventArgs e)

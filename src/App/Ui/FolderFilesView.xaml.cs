@@ -125,9 +125,9 @@ namespace App.Ui
         {
             _supportExtensions = extensions;
             List<string> pattern = _supportExtensions.Split(';').ToList();
-            // "[All]" is always the first entry and is selected by default, in front of the
-            // semicolon-separated extensions.
-            pattern.Insert(0, "[All]");
+            // The every-file entry is always the first entry and is selected by default, in front
+            // of the semicolon-separated extensions.
+            pattern.Insert(0, ResourceNames.rn(1749347830));
             folderCombo.ItemsSource = pattern;
             folderCombo.SelectedIndex = 0;
         }

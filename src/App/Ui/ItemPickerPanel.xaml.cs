@@ -1,7 +1,4 @@
-using Morph.CSContracts.ComponentModelInterfaces;
-using Morph.CSContracts.Exceptions;
 using Morph.CSContracts.ExtensionMethods;
-using Morph.CSContracts.Logging;
 using Morph.CSContracts.Util;
 using System;
 using System.Collections.Generic;
@@ -321,6 +318,7 @@ namespace App.Ui
             // The checkAll flag also decides sorting: true sorts ascending by name, false passes
             // no direction.
             SortItems(checkAll);
+            if (checkAll) SelectAllItems();
         }
 
         #endregion // Methods

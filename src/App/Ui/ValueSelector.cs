@@ -67,8 +67,8 @@ namespace App.Ui
             {
                 return;
             }
-            this.InputBox.bpo(this.GetPrimaryText());
-            this.InputBox.bpn(this.GetSecondaryText());
+            this.InputBox.SetFilter(this.GetPrimaryText());
+            this.InputBox.SetDefaultExtension(this.GetSecondaryText());
             // Setting the text may raise TextChanged, which writes the same path back into the
             // selection and raises ValueChanged.
             this.SetInputText(this.selection.GetSingleFilePath());
@@ -96,14 +96,14 @@ namespace App.Ui
             switch (this.selection.GetSelectionMode())
             {
                 case global::SelectionMode.Single:
-                    return TextBoxValidator.bih(this.InputBox, Morph.CSContracts.Localization.Localizer.Localize(global::App.Ui.Resources.rn(1749347588)), false, null);
+                    return TextBoxValidator.bih(this.InputBox, Morph.CSContracts.Localization.Localizer.Localize(ResourceNames.rn(1749347588)), false, null);
                 case global::SelectionMode.MultipleSelect:
                     // An empty multiple selection fails validation. Focus moves to the list before
                     // the message is shown. Modes other than these two always pass.
                     if (this.selection.IsMultipleEmpty())
                     {
                         this.ItemList.Focus();
-                        Notifier.azq(Morph.CSContracts.Localization.Localizer.Localize(global::App.Ui.Resources.rn(1749347604)), this);
+                        ErrorReporter.WriteError(Morph.CSContracts.Localization.Localizer.Localize(ResourceNames.rn(1749347604)), this);
                         return false;
                     }
                     break;
@@ -120,7 +120,7 @@ namespace App.Ui
 
         private void OnBrowseButtonClick(object sender, System.Windows.RoutedEventArgs args)
         {
-            OpenFile(this.GetInputText(), this.InputBox.eet());
+            OpenFile(this.GetInputText(), this.InputBox.GetDefaultExtension());
         }
 
         private void OnPickButtonClick(object sender, System.Windows.RoutedEventArgs args)
@@ -176,7 +176,7 @@ namespace App.Ui
             catch (Exception ex)
             {
                 // Exceptions stop here and do not leave the click handler.
-                AppSettings.ang(ex, null, null);
+                ErrorReporter.ShowError(ex.Message);
             }
         }
 
@@ -197,8 +197,8 @@ namespace App.Ui
                 // A null or empty list shows the fixed text. Otherwise the count is shown as a
                 // quantity string.
                 this.SummaryText.Text = (Morph.CSContracts.Util.CollectionUtil.IsListNullOrEmpty(this.selection.GetFileNames()) == false)
-                    ? Morph.CSContracts.Util.ContractsUtil.QuantityString(this.selection.GetFileNames().Count, global::App.Ui.Resources.rn(1749347653))
-                    : global::App.Ui.Resources.rn(1749347645);
+                    ? Morph.CSContracts.Util.ContractsUtil.QuantityString(this.selection.GetFileNames().Count, ResourceNames.rn(1749347653))
+                    : ResourceNames.rn(1749347645);
                 return;
             }
             // Outside multiple mode the summary is cleared.
@@ -299,7 +299,7 @@ namespace App.Ui
                 // Process.Start reach the user through the same notification.
                 if ((File.Exists(path) == false))
                 {
-                    throw new Exception(string.Format(Morph.CSContracts.Localization.Localizer.Localize(global::App.Ui.Resources.rn(1749347664)), path));
+                    throw new Exception(string.Format(Morph.CSContracts.Localization.Localizer.Localize(ResourceNames.rn(1749347664)), path));
                 }
                 // On .NET Framework, Process.Start on a file path opens it in the application
                 // associated with its type.
@@ -307,7 +307,7 @@ namespace App.Ui
             }
             catch (Exception ex)
             {
-                Notifier.azq(string.Format(Morph.CSContracts.Localization.Localizer.Localize(global::App.Ui.Resources.rn(1749347702)), ex.Message));
+                ErrorReporter.ShowError(string.Format(Morph.CSContracts.Localization.Localizer.Localize(ResourceNames.rn(1749347702)), ex.Message));
             }
         }
     }

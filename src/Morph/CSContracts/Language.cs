@@ -1,0 +1,10 @@
+using System.ComponentModel;
+
+namespace Morph.CSContracts {
+    public enum Language {
+        [Description("English")]
+        English,
+        [Description("Japanese")]
+        Japanese
+    }
+}

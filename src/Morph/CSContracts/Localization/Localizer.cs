@@ -1,0 +1,24 @@
+using System.Collections.Generic;
+
+namespace Morph.CSContracts.Localization {
+    /// <summary>
+    /// Gives the English text for a key the code uses; an unknown key is its own text.
+    /// </summary>
+    internal static class Localizer {
+        private static readonly Dictionary<string, string> Texts = new Dictionary<string, string> {
+            { "FileName", "File name" },
+            { "FileSize", "Size" },
+            { "FilePath", "Folder" },
+            { "ResultItem", "{0} file found|{0} files found" },
+            { "FileNotExist", "The file \"{0}\" does not exist." },
+            { "ExecuteFailedAndError", "The file could not be opened: {0}" }
+        };
+
+        public static string Localize(string key) => key != null && Texts.TryGetValue(key, out string text) ? text : key;
+
+        /// <summary>
+        /// The source is the object asking; every source shares the one table.
+        /// </summary>
+        public static string Localize(object source, string key) => Localize(key);
+    }
+}

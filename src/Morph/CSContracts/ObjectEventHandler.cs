@@ -1,0 +1,3 @@
+namespace Morph.CSContracts {
+    public delegate void ObjectEventHandler<T>(object sender, T value);
+}

@@ -1,0 +1,9 @@
+namespace Morph.FSContracts {
+    internal enum ChartStyle
+    {
+        Bar,
+        Line,
+        Dot,
+        Step,
+    }
+}

@@ -1,0 +1,5 @@
+namespace Morph.FSContracts {
+    internal interface IDataset {
+        string[] FieldNames { get; }
+    }
+}
