@@ -65,7 +65,7 @@ internal abstract class ComboItemBase : DropDownBase {
         bdj.IsOpen = false;
     }
 
-    private void On_Popup_Closed(object? sender, EventArgs e) {
+    private void On_Popup_Closed(object sender, EventArgs e) {
         IsHitTestVisible = true;
         // Focus returns from the closed list to the button it was opened from.
         bdj.PlacementTarget?.Focus();
