@@ -11,8 +11,8 @@ namespace Morph.CSContracts {
         public bool GetIndented() => indented;
         public void SetIndented(bool e) => indented = e;
 
-        public override string GetFilter() => "Dataset (*.xml)|*.xml|All files (*.*)|*.*";
-        public override string GetDefaultExtension() => ".xml";
+        public override string GetFilter() => "Dataset (*.dset)|*.dset|All files (*.*)|*.*";
+        public override string GetDefaultExtension() => ".dset";
 
         public override void Read(XElement e) => indented = XmlUtil.GetXAttributeBoolValue(e, "Indented");
 
