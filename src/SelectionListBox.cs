@@ -9,7 +9,8 @@ using System.Windows.Media;
 
 /// <summary>
 /// ListDropDown's list: one column of texts described by a GridColumnSpec, rows of fixed height.
-/// Besides the selected item it keeps a text, which may name no item.
+/// Besides the selected item it keeps the committed index and text, which may name no item; the
+/// arrow keys move only the selection, and Return or a mouse release commits it.
 /// </summary>
 internal sealed class SelectionListBox : ListBox {
 
@@ -18,7 +19,8 @@ internal sealed class SelectionListBox : ListBox {
     public SelectionListBox() {
         SelectionMode = System.Windows.Controls.SelectionMode.Single;
         ItemsSource = items;
-        SelectionChanged += On_SelectionChanged;
+        // Each row is as wide as the popup, so a horizontal scroll bar would only hide the last row.
+        ScrollViewer.SetHorizontalScrollBarVisibility(this, ScrollBarVisibility.Disabled);
     }
 
     #endregion
@@ -77,9 +79,12 @@ internal sealed class SelectionListBox : ListBox {
     #endregion
     #region Selection
 
-    public int bmw() => SelectedIndex;
+    public int bmw() => committedIndex;
 
-    public void bmv(int e) => bmu(e, true);
+    public void bmv(int e) {
+        bmu(e, true);
+        Commit();
+    }
 
     /// <summary>
     /// Selects the row (-1 selects none) and, if asked, scrolls it into view.
@@ -114,12 +119,13 @@ internal sealed class SelectionListBox : ListBox {
     public void bmu(string e) {
         text = e ?? string.Empty;
         bmu(items.FindIndex(i => string.Equals(Convert.ToString(i), text, StringComparison.OrdinalIgnoreCase)), true);
+        committedIndex = SelectedIndex;
     }
 
     /// <summary>
-    /// The selected item's text; empty when none is selected.
+    /// The committed item's text; empty when none is committed.
     /// </summary>
-    public string edm() => SelectedItem == null ? string.Empty : Convert.ToString(SelectedItem);
+    public string edm() => committedIndex < 0 ? string.Empty : Convert.ToString(items[committedIndex]);
 
     /// <summary>
     /// Drops the keyboard focus from the rows, so no row shows a focus frame when the list opens
@@ -142,7 +148,23 @@ internal sealed class SelectionListBox : ListBox {
         }
     }
 
-    private void On_SelectionChanged(object sender, SelectionChangedEventArgs e) {
+    protected override void OnKeyUp(System.Windows.Input.KeyEventArgs e) {
+        if (e.Key == System.Windows.Input.Key.Return) {
+            Commit();
+        }
+        base.OnKeyUp(e);
+    }
+
+    protected override void OnMouseUp(System.Windows.Input.MouseButtonEventArgs e) {
+        Commit();
+        base.OnMouseUp(e);
+    }
+
+    /// <summary>
+    /// The selected row becomes the committed one; the text follows it when a row is selected.
+    /// </summary>
+    private void Commit() {
+        committedIndex = SelectedIndex;
         if (SelectedItem != null) {
             text = Convert.ToString(SelectedItem);
         }
@@ -158,6 +180,7 @@ internal sealed class SelectionListBox : ListBox {
     private readonly List<GridColumnSpec> columns = new List<GridColumnSpec> { new GridColumnSpec() };
     private readonly List<object> items = new List<object>();
     private string text = string.Empty;
+    private int committedIndex = -1;
 
     #endregion
 }
