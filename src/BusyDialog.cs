@@ -13,6 +13,7 @@ internal sealed class BusyDialog : Window
     private readonly CancellationTokenSource _cancellation;
     private DispatcherTimer _timer;
     private bool _isClosed;
+    private bool _closedByCode;
 
     private event EventHandler ClosedHandlers;
 
@@ -68,6 +69,7 @@ internal sealed class BusyDialog : Window
         _timer?.Stop();
         if (!_isClosed)
         {
+            _closedByCode = true;
             Close();
         }
     }
@@ -76,6 +78,11 @@ internal sealed class BusyDialog : Window
     {
         _isClosed = true;
         _timer?.Stop();
+        // A close by the user (the close box or Alt+F4) cancels the token as Cancel does.
+        if (!_closedByCode)
+        {
+            _cancellation?.Cancel();
+        }
         base.OnClosed(e);
         ClosedHandlers?.Invoke(this, e);
     }

@@ -94,6 +94,7 @@ namespace CSViewer
                 var columns = table[0].Select(name => fieldNames.IndexOf(name)).ToArray();
                 for (int i = 1; i < table.Count; i++)
                 {
+                    cancellation.ThrowIfCancellationRequested();
                     var values = Enumerable.Repeat(string.Empty, fieldNames.Count).ToArray();
                     for (int c = 0; c < columns.Length && c < table[i].Length; c++)
                     {

@@ -87,6 +87,7 @@ namespace App.Ui
 
                 UpdateFormat();
                 InitialFieldSelectTab();
+                UpdateControlState();
             }
             catch (Exception ex)
             {

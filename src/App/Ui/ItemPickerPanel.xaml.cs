@@ -318,7 +318,6 @@ namespace App.Ui
             // The checkAll flag also decides sorting: true sorts ascending by name, false passes
             // no direction.
             SortItems(checkAll);
-            if (checkAll) SelectAllItems();
         }
 
         #endregion // Methods
