@@ -190,8 +190,8 @@ internal sealed class DataSourceSettings : IXmlPersistable {
             return;
         }
         var doc = XDocument.Load(path);
-        // If the root element has a different name, Read is passed null.
-        Read(doc.Element(ResourceNames.rn(1749346864)));
+        // A root element of another name is no settings file; it is refused and nothing is read.
+        Read(doc.Element(ResourceNames.rn(1749346864)) ?? throw new InvalidDataException("The file " + path + " holds no settings."));
     }
 
     public void SaveFile(string e) {

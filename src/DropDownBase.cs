@@ -34,9 +34,9 @@ internal abstract class DropDownBase : UserControl {
         button.Click += On_Button_Click;
         WpfUtil.AddToGrid(button, grid, 0, 0);
 
-        // IsPressed has no changed event, so a property descriptor is used to watch it; this
-        // listener is never removed, which keeps the button alive as long as the descriptor holds
-        // it.
+        // IsPressed has no changed event, so a property descriptor is used to watch it. The
+        // descriptor holds its listeners strongly, so they leave it while the control is unloaded
+        // and come back when it is loaded again; a removed control can then be collected.
         System.ComponentModel.DependencyPropertyDescriptor.FromProperty(ButtonBase.IsPressedProperty, typeof(ButtonBase)).AddValueChanged(button, On_Button_PressedChanged);
 
         toggleButton = new ToggleButton() {
@@ -52,6 +52,8 @@ internal abstract class DropDownBase : UserControl {
         // so the toggle never stays checked.
         toggleButton.Checked                        += On_Button_Click;
         System.ComponentModel.DependencyPropertyDescriptor.FromProperty(ButtonBase.IsPressedProperty, typeof(ButtonBase)).AddValueChanged(toggleButton, On_Button_PressedChanged);
+        Loaded   += (s, e) => WatchPressed(true);
+        Unloaded += (s, e) => WatchPressed(false);
 
         var path = new System.Windows.Shapes.Path() {
             Data = Geometry.Parse(ResourceNames.rn(1749348654)),
@@ -110,6 +112,19 @@ internal abstract class DropDownBase : UserControl {
             SetButtonPressedState(senderBorder);
         } else {
             SetButtonDefaultState(senderBorder);
+        }
+    }
+
+    /// <summary>
+    /// Removing first keeps one listener a button however often the control is loaded.
+    /// </summary>
+    private void WatchPressed(bool watch) {
+        var descriptor = System.ComponentModel.DependencyPropertyDescriptor.FromProperty(ButtonBase.IsPressedProperty, typeof(ButtonBase));
+        descriptor.RemoveValueChanged(button, On_Button_PressedChanged);
+        descriptor.RemoveValueChanged(toggleButton, On_Button_PressedChanged);
+        if (watch) {
+            descriptor.AddValueChanged(button, On_Button_PressedChanged);
+            descriptor.AddValueChanged(toggleButton, On_Button_PressedChanged);
         }
     }
 

@@ -418,7 +418,7 @@ internal sealed class SeriesRenderer
     {
         var lineWidth = (int)(GetChartContext().BarSpacing() / 2.0);
         // Dots are capped at a diameter of twice the bar width plus one; the ellipse below is
-        // drawn with radius GetBarWidth to match that cap.
+        // drawn with radius diameter / 2, so dots shrink with the spacing below that cap.
         var maxDiameter = GetBarWidth() * 2 + 1;
         var diameter = lineWidth < maxDiameter ? lineWidth : maxDiameter;
         if (diameter < 1) diameter = 1;
@@ -449,8 +449,8 @@ internal sealed class SeriesRenderer
             else
             {
                 graph.FillEllipse(aBrush,
-                                  RectangleUtil.FromEdges(pos - GetBarWidth(), ypos - GetBarWidth(),
-                                                          pos + GetBarWidth(), ypos + GetBarWidth()));
+                                  RectangleUtil.FromEdges(pos - diameter / 2, ypos - diameter / 2,
+                                                          pos + diameter / 2, ypos + diameter / 2));
             }
         }
 
@@ -494,8 +494,8 @@ internal sealed class SeriesRenderer
             else
             {
                 graph.FillEllipse(aBrush,
-                                  RectangleUtil.FromEdges(xpos - GetBarWidth(), pos - GetBarWidth(),
-                                                          xpos + GetBarWidth(), pos + GetBarWidth()));
+                                  RectangleUtil.FromEdges(xpos - diameter / 2, pos - diameter / 2,
+                                                          xpos + diameter / 2, pos + diameter / 2));
             }
         }
 

@@ -13,13 +13,20 @@ namespace Morph {
     {
         public const string ServicesUrl = "https://services.vendor.example";
 
+        /// <summary>
+        /// The access key is a setting, so it can be replaced without a new release; the built-in
+        /// key is its default.
+        /// </summary>
+        public const string AccessKeyVariable = "CSVIEWER_SERVICES_ACCESS_KEY";
+        const string DefaultAccessKey = "257859D2-E530-43BD-A45A-53AAF7722938";
+
 
         static async Task<IEmServicesWebApiClient> Connect()
         {
             // Options give a 20-second timeout; the third argument, 1, is passed as is. No
             // cancellation token is used, so only the timeout can end a stalled call.
             return await EmServicesAuthorizationBroker.AuthorizeAsync(
-            new EmServicesConnectionOptions(new Uri(ServicesUrl), TimeSpan.FromSeconds(20), 1) { AccessKey = "257859D2-E530-43BD-A45A-53AAF7722938" },
+            new EmServicesConnectionOptions(new Uri(ServicesUrl), TimeSpan.FromSeconds(20), 1) { AccessKey = Environment.GetEnvironmentVariable(AccessKeyVariable) ?? DefaultAccessKey },
             CancellationToken.None);
         }
 

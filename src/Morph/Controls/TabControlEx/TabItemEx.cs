@@ -90,13 +90,24 @@ namespace Morph.Controls.TabControlEx
 
         public override void OnApplyTemplate()
         {
-            // The border is looked up only once, so a second template application does not replace
-            // it. Because the handlers below are added on every call, applying the template again
-            // would subscribe them twice and fire each event twice.
-            if (_border == null)
+            // Each template application takes its own border: the handlers leave the old one
+            // before they are added to the new one, so each header event fires once.
+            if (_border != null)
             {
-                _border = (Border) GetTemplateChild("Border");
+                _border.PreviewMouseDown -= border_PreviewMouseDown;
+                _border.PreviewMouseLeftButtonDown -= border_PreviewMouseLeftButtonDown;
+                _border.PreviewMouseRightButtonDown -= border_PreviewMouseRightButtonDown;
+                _border.PreviewMouseMove -= border_PreviewMouseMove;
+                _border.PreviewMouseLeftButtonUp -= border_PreviewMouseLeftButtonUp;
+                _border.PreviewDragEnter -= border_PreviewDragEnter;
+                _border.PreviewDragLeave -= border_PreviewDragLeave;
+                _border.PreviewDragOver -= border_PreviewDragOver;
+                _border.PreviewDrop -= border_PreviewDrop;
+                _border.MouseEnter -= border_MouseEnter;
+                _border.MouseLeave -= border_MouseLeave;
+                _border.MouseDown -= border_MouseDown;
             }
+            _border = (Border) GetTemplateChild("Border");
 
             if (_border != null)
             {
@@ -346,8 +357,12 @@ namespace Morph.Controls.TabControlEx
         private void stackPanel_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             // A left press on the header panel also passes through the border's preview handler,
-            // so HeaderMouseLeftButtonDown can fire twice for one click.
-            OnHeaderMouseLeftButtonDown(e);
+            // which raises HeaderMouseLeftButtonDown; the panel raises it only for a template
+            // without that border, so one click raises it once.
+            if (_border == null)
+            {
+                OnHeaderMouseLeftButtonDown(e);
+            }
         }
 
         protected virtual void OnRenaming(CommandArgs e)
