@@ -109,11 +109,11 @@ internal sealed class DataSourceSettings : IXmlPersistable {
     }
 
     public string GetDisplayNameWithoutExtension() {
-        // When dwt() is false there is no file input, and a fixed resource text is returned
+        // When HasFileInput() is false there is no file input, and a fixed resource text is returned
         // instead of a file name.
-        if (GetDataSource().dwt()) {
-            if (!GetDataSource().dwu().ayg().IsEmpty()) {
-                return Path.GetFileName(GetDataSource().dwu().ayg().GetDisplayName());
+        if (GetDataSource().HasFileInput()) {
+            if (!GetDataSource().GetFileInput().GetSelection().IsEmpty()) {
+                return Path.GetFileName(GetDataSource().GetFileInput().GetSelection().GetDisplayName());
             }
             return string.Empty;
         }
@@ -121,9 +121,9 @@ internal sealed class DataSourceSettings : IXmlPersistable {
     }
 
     public string GetFileNameWithoutExtension() {
-        if (GetDataSource().dwt()) {
-            if (!GetDataSource().dwu().ayg().IsEmpty()) {
-                return GetDataSource().dwu().ayg().GetDisplayNameWithoutExtension();
+        if (GetDataSource().HasFileInput()) {
+            if (!GetDataSource().GetFileInput().GetSelection().IsEmpty()) {
+                return GetDataSource().GetFileInput().GetSelection().GetDisplayNameWithoutExtension();
             }
             return string.Empty;
         }
@@ -131,38 +131,38 @@ internal sealed class DataSourceSettings : IXmlPersistable {
     }
 
     public string GetDirectoryPath() {
-        if (GetDataSource().dwt()) {
+        if (GetDataSource().HasFileInput()) {
             // Both multiple modes keep their files in FolderPath, so only the single mode derives
             // the folder from its file path.
-            if (GetDataSource().dwu().ayg().GetSelectionMode() != SelectionMode.Single) {
-                return GetDataSource().dwu().ayg().FolderPath;
+            if (GetDataSource().GetFileInput().GetSelection().GetSelectionMode() != SelectionMode.Single) {
+                return GetDataSource().GetFileInput().GetSelection().FolderPath;
             }
-            return Path.GetDirectoryName(GetDataSource().dwu().ayg().GetSingleFilePath());
+            return Path.GetDirectoryName(GetDataSource().GetFileInput().GetSelection().GetSingleFilePath());
         }
         return string.Empty;
     }
 
-    public bool IsSingleFile => GetDataSource().dwt() && GetDataSource().dwu().ayg().GetSelectionMode() == SelectionMode.Single;
+    public bool IsSingleFile => GetDataSource().HasFileInput() && GetDataSource().GetFileInput().GetSelection().GetSelectionMode() == SelectionMode.Single;
 
     /// <summary>
     /// Reads the settings from an XElement.
     /// </summary>
-    public void Read(XElement surveyFormatElement) {
-        SetName(XmlUtil.GetXAttributeValue(surveyFormatElement, ResourceNames.rn(1749347043)));
+    public void Read(XElement element) {
+        SetName(XmlUtil.GetXAttributeValue(element, ResourceNames.rn(1749347043)));
 
         // The data source is always read, even when its element is missing; the other parts are
         // read only when their element exists and otherwise keep their current values.
-        GetDataSource().Read(surveyFormatElement.Element(ResourceNames.rn(1749347069)));
+        GetDataSource().Read(element.Element(ResourceNames.rn(1749347069)));
 
-        if (surveyFormatElement.Element(ResourceNames.rn(1749346830)) != null) {
-            GetAnalysisView().Read(surveyFormatElement.Element(ResourceNames.rn(1749346830)), true);
+        if (element.Element(ResourceNames.rn(1749346830)) != null) {
+            GetAnalysisView().Read(element.Element(ResourceNames.rn(1749346830)), true);
         }
-        if (surveyFormatElement.Element(ResourceNames.rn(1749346845)) != null) {
-            GetColumnSettings().Read(surveyFormatElement.Element(ResourceNames.rn(1749346845)));
+        if (element.Element(ResourceNames.rn(1749346845)) != null) {
+            GetColumnSettings().Read(element.Element(ResourceNames.rn(1749346845)));
         }
 
-        if (surveyFormatElement.Element(ResourceNames.rn(1749346863)) != null) {
-            GetItemSettings().Read(surveyFormatElement.Element(ResourceNames.rn(1749346863)));
+        if (element.Element(ResourceNames.rn(1749346863)) != null) {
+            GetItemSettings().Read(element.Element(ResourceNames.rn(1749346863)));
         }
     }
 
@@ -203,7 +203,7 @@ internal sealed class DataSourceSettings : IXmlPersistable {
     /// <summary>
     /// The dataset and file path are not copied; the clone starts with neither.
     /// </summary>
-    public DataSourceSettings Clone2() {
+    public DataSourceSettings Clone() {
         var returnValue = new DataSourceSettings();
         returnValue.SetDataSource(GetDataSource().Clone());
         returnValue.SetAnalysisView(GetAnalysisView().Clone());
@@ -215,14 +215,14 @@ internal sealed class DataSourceSettings : IXmlPersistable {
     public bool IsSameSource(DataSourceSettings e) {
         // Only the file selection is compared; view, column and item settings do not affect the
         // result.
-        return (e!=null) && (IsSameSelection(e.GetDataSource().dwu().ayg()));
+        return (e!=null) && (IsSameSelection(e.GetDataSource().GetFileInput().GetSelection()));
     }
 
     public bool IsSameSelection(FileSelection e) {
         if (e == null) {
             return false;
         }
-        var thisSettings = GetDataSource().dwu().ayg();
+        var thisSettings = GetDataSource().GetFileInput().GetSelection();
         // Fields that belong to another mode are ignored, so stale values left from an earlier
         // mode do not make two selections differ.
         var returnValue = (thisSettings.GetSelectionMode() == e.GetSelectionMode()); 
@@ -259,7 +259,7 @@ internal sealed class DataSourceSettings : IXmlPersistable {
 
             for (int i = 0; i <= e.Fields.Length - 1; i++) {
                 var fieldName = e.Fields[i].Name;
-                if (GetColumnSettings().aik(fieldName) == null) {
+                if (GetColumnSettings().FindEntry(fieldName) == null) {
                     GetColumnSettings().Add(new FieldEntry(fieldName));
                 }
             }

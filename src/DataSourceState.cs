@@ -8,9 +8,9 @@ internal sealed class DataSourceState : IXmlPersistable {
 
     #region FileInput
 
-    public bool dwt() => dwu() != null;
+    public bool HasFileInput() => GetFileInput() != null;
 
-    public FileInput dwu() => fileInput;
+    public FileInput GetFileInput() => fileInput;
 
     #endregion
     #region Methods
@@ -25,9 +25,9 @@ internal sealed class DataSourceState : IXmlPersistable {
         }
     }
 
-    public XElement Save(string e) => new XElement(e, dwu()?.Save(FileInputElement));
+    public XElement Save(string e) => new XElement(e, GetFileInput()?.Save(FileInputElement));
 
-    public DataSourceState Clone() => new DataSourceState { fileInput = dwu()?.Clone() };
+    public DataSourceState Clone() => new DataSourceState { fileInput = GetFileInput()?.Clone() };
 
     #endregion
     #region Fields

@@ -6,7 +6,7 @@ using Morph.CSContracts;
 /// </summary>
 internal sealed class FileInput : IXmlPersistable {
 
-    public FileSelection ayg() => selection;
+    public FileSelection GetSelection() => selection;
 
     /// <summary>
     /// A null element leaves the default selection.
@@ -18,9 +18,9 @@ internal sealed class FileInput : IXmlPersistable {
         }
     }
 
-    public XElement Save(string e) => ayg().Save(e);
+    public XElement Save(string e) => GetSelection().Save(e);
 
-    public FileInput Clone() => new FileInput { selection = ayg().Clone3() };
+    public FileInput Clone() => new FileInput { selection = GetSelection().Clone() };
 
     private FileSelection selection = new FileSelection();
 }

@@ -96,7 +96,7 @@ internal sealed class FileSelection : IXmlPersistable {
     /// All fields are copied whatever the mode, so switching the clone's mode later still finds the
     /// earlier values.
     /// </summary>
-    public FileSelection Clone3() {
+    public FileSelection Clone() {
         var returnValue = new FileSelection();
         returnValue.SetSelectionMode(GetSelectionMode());
 

@@ -27,7 +27,7 @@ namespace CSViewer
 
         public FileSelection GetFileSelection()
         {
-            return GetSettings().GetDataSource().dwu().ayg();
+            return GetSettings().GetDataSource().GetFileInput().GetSelection();
         }
 
         public AnalysisObject? GetAnalysisObject()

@@ -17,7 +17,7 @@ namespace CSViewer.Tests {
             File.WriteAllText(Path.Combine(m_folder, "a.csv"), a);
             File.WriteAllText(Path.Combine(m_folder, "b.csv"), b);
             var settings = new DataSourceSettings();
-            var selection = settings.GetDataSource().dwu().ayg();
+            var selection = settings.GetDataSource().GetFileInput().GetSelection();
             selection.SetSelectionMode(SelectionMode.MultipleSelect);
             selection.FolderPath = m_folder;
             selection.SetFileNames(new StringCollection(new[] { "a.csv", "b.csv" }));

@@ -26,7 +26,7 @@ namespace CSViewer.Tests {
 
         DataSourceSettings MakeSettings() {
             var s = new DataSourceSettings(Path.Combine(m_folder, "s.xml"));
-            var sel = s.GetDataSource().dwu().ayg();
+            var sel = s.GetDataSource().GetFileInput().GetSelection();
             sel.SetSelectionMode(SelectionMode.MultipleSelect);
             sel.FolderPath = m_folder;
             sel.SetFileNames(new StringCollection(new[] { "sales2.csv", "costs.csv" }));
@@ -49,7 +49,7 @@ namespace CSViewer.Tests {
             loaded.LoadFile(Path.Combine(m_folder, "missing.xml"));
 
             Assert.True(saved.IsSameSource(loaded));
-            Assert.Equal(new[] { "sales2.csv", "costs.csv" }, loaded.GetDataSource().dwu().ayg().GetFileNames());
+            Assert.Equal(new[] { "sales2.csv", "costs.csv" }, loaded.GetDataSource().GetFileInput().GetSelection().GetFileNames());
             Assert.Equal(AnalysisViewLayoutMode.TiledVertically, loaded.GetAnalysisView().LayoutMode);
             Assert.Equal(new[] { "a", "b" }, Columns(loaded));
             var request = loaded.GetItemSettings();
@@ -87,7 +87,7 @@ namespace CSViewer.Tests {
             Assert.Equal(new[] { single.GetSingleFilePath() }, single.GetFilePaths());
             Assert.Equal(single.GetSingleFilePath(), single.GetPrimaryPath());
 
-            var multiple = MakeSettings().GetDataSource().dwu().ayg();
+            var multiple = MakeSettings().GetDataSource().GetFileInput().GetSelection();
             Assert.Equal(new[] { Path.Combine(m_folder, "sales2.csv"), Path.Combine(m_folder, "costs.csv") }, multiple.GetFilePaths());
             Assert.Equal(Path.Combine(m_folder, "sales2.csv"), multiple.GetPrimaryPath());
         }
@@ -118,17 +118,17 @@ namespace CSViewer.Tests {
         }
 
         [Fact]
-        public void Clone2CopiesAllButFilePathAndDataset() {
+        public void CloneCopiesAllButFilePathAndDataset() {
             var s = MakeSettings();
-            var clone = s.Clone2();
-            clone.GetDataSource().dwu().ayg().GetFileNames().Add("sales1.csv");
+            var clone = s.Clone();
+            clone.GetDataSource().GetFileInput().GetSelection().GetFileNames().Add("sales1.csv");
             clone.GetColumnSettings().Add(new FieldEntry("c"));
             clone.GetItemSettings().GetFields().Add("a");
 
             Assert.False(clone.HasFilePath());
             Assert.Null(clone.GetDataset());
             Assert.False(s.IsSameSource(clone));
-            Assert.Equal(new[] { "sales2.csv", "costs.csv", "sales1.csv" }, clone.GetDataSource().dwu().ayg().GetFileNames());
+            Assert.Equal(new[] { "sales2.csv", "costs.csv", "sales1.csv" }, clone.GetDataSource().GetFileInput().GetSelection().GetFileNames());
             Assert.Equal(AnalysisViewLayoutMode.TiledVertically, clone.GetAnalysisView().LayoutMode);
             Assert.Equal(new[] { "a", "b" }, Columns(s));
             Assert.Equal(new[] { "a", "b", "c" }, Columns(clone));
@@ -139,7 +139,7 @@ namespace CSViewer.Tests {
         [Fact]
         public void DirectoryPathAndInputFileDefinitionFollowTheMode() {
             var s = MakeSettings();
-            var sel = s.GetDataSource().dwu().ayg();
+            var sel = s.GetDataSource().GetFileInput().GetSelection();
             Assert.Equal(m_folder, s.GetDirectoryPath());
             sel.SetSelectionMode(SelectionMode.MultipleSearch);
             sel.SetSearchText("sales");

@@ -12,7 +12,7 @@ namespace Morph.CSContracts.Analysis {
         /// <summary>
         /// Finds the entry of a field by its exact name; null when there is none.
         /// </summary>
-        public FieldEntry aik(string name) => this.FirstOrDefault(f => f.Name == name);
+        public FieldEntry FindEntry(string name) => this.FirstOrDefault(f => f.Name == name);
 
         public ColumnSettings Clone() {
             var returnValue = new ColumnSettings();
