@@ -13,7 +13,7 @@ internal abstract class ComboItemBase : DropDownBase {
     #region Constructors
 
     protected ComboItemBase() {
-        bdj = new Popup() {
+        popup = new Popup() {
             StaysOpen = false,
             Placement = PlacementMode.Bottom,
             Child = new Border() {
@@ -24,8 +24,8 @@ internal abstract class ComboItemBase : DropDownBase {
             }
         };
         // Keyboard input goes to the list while it is open.
-        bdj.Opened += (s, e) => bdj.Child.MoveFocus(new TraversalRequest(FocusNavigationDirection.First));
-        bdj.Closed += On_Popup_Closed;
+        popup.Opened += (s, e) => popup.Child.MoveFocus(new TraversalRequest(FocusNavigationDirection.First));
+        popup.Closed += On_Popup_Closed;
     }
 
     #endregion
@@ -43,39 +43,39 @@ internal abstract class ComboItemBase : DropDownBase {
         RefreshStyle();
     }
 
-    protected override bool IsPointerInsidePopup() => bdj.IsOpen && bdj.Child.IsMouseOver;
+    protected override bool IsPointerInsidePopup() => popup.IsOpen && popup.Child.IsMouseOver;
 
     protected override void TogglePopup(UIElement e) {
-        if (bdj.IsOpen) {
-            bdr();
+        if (popup.IsOpen) {
+            ClosePopup();
             return;
         }
-        bdj.PlacementTarget = e;
+        popup.PlacementTarget = e;
         // A click on the control while the popup is open only closes the popup; without this the
         // same click would open it again.
         IsHitTestVisible = false;
-        bdj.IsOpen = true;
+        popup.IsOpen = true;
         OnChecked(new RoutedEventArgs());
     }
 
     /// <summary>
     /// Closes the popup.
     /// </summary>
-    protected void bdr() {
-        bdj.IsOpen = false;
+    protected void ClosePopup() {
+        popup.IsOpen = false;
     }
 
     private void On_Popup_Closed(object sender, EventArgs e) {
         IsHitTestVisible = true;
         // Focus returns from the closed list to the button it was opened from.
-        bdj.PlacementTarget?.Focus();
+        popup.PlacementTarget?.Focus();
         OnPopupClosed(e);
     }
 
     #endregion
     #region Fields
 
-    protected readonly Popup bdj;
+    protected readonly Popup popup;
 
     #endregion
 }

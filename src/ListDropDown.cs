@@ -16,7 +16,7 @@ internal sealed class ListDropDown : ComboItemBase {
     /// </summary>
     protected override void OnChecked(RoutedEventArgs e) {
         base.OnChecked(e);
-        listBox.bmv(GetSelectedIndex());
+        listBox.CommitIndex(GetSelectedIndex());
     }
 
     #endregion
@@ -36,9 +36,9 @@ internal sealed class ListDropDown : ComboItemBase {
     /// The list is reset on close so the next opening starts from the committed selection.
     /// </summary>
     protected override void OnPopupClosed(EventArgs e) {
-        listBox.bmu(listBox.bmw(), true);
-        listBox.eeg();
-        listBox.eee();
+        listBox.SelectIndex(listBox.GetCommittedIndex(), true);
+        listBox.ClearRowFocus();
+        listBox.ResetScrollPosition();
         base.OnPopupClosed(e);
     }
     #endregion
@@ -54,7 +54,7 @@ internal sealed class ListDropDown : ComboItemBase {
             e.Handled = true;
         } else if (e.Key == Key.Escape) {
             // Escape closes without raising SelectionChanged, so the choice is not committed.
-            bdr();
+            ClosePopup();
             e.Handled = true;
         }
     }
@@ -68,20 +68,20 @@ internal sealed class ListDropDown : ComboItemBase {
     }
 
     private void OnReturnPressed() {
-        bdr();
+        ClosePopup();
         OnSelectionChanged(EventArgs.Empty);
     }
     #endregion
     #region Publics
 
     public void SetItems(IEnumerable<string> newNames, IEnumerable<string> lojNames, bool isJoin) {
-        listBox.axv(newNames, lojNames, isJoin);
+        listBox.SetItems(newNames, lojNames, isJoin);
         SetPopupHeight();
         UpdateWidth();
     }
 
     public void SetFilteredItems(IEnumerable itemsSource, Func<object,bool> selector) {
-        listBox.axv(itemsSource, selector);
+        listBox.SetFilteredItems(itemsSource, selector);
         SetPopupHeight();
         UpdateWidth();
     }
@@ -92,48 +92,48 @@ internal sealed class ListDropDown : ComboItemBase {
     /// </summary>
     private void SetPopupHeight() {
         double popupHeight;
-        if (listBox.axv()) {
-            if (listBox.dxe().Count<=maxVisibleRows) {
-                popupHeight = (listBox.dxe().Count * listBox.eck()) + lbBarHeightByLbRowHeight;
+        if (listBox.HasItems()) {
+            if (listBox.GetItems().Count<=maxVisibleRows) {
+                popupHeight = (listBox.GetItems().Count * listBox.GetRowHeight()) + lbBarHeightByLbRowHeight;
             } else {
-                popupHeight = (maxVisibleRows*listBox.eck())+ lbBarHeightByLbRowHeight;
+                popupHeight = (maxVisibleRows*listBox.GetRowHeight())+ lbBarHeightByLbRowHeight;
             }
         } else {
             popupHeight = defaultPopupHeight;
         }
-        bdj.Height = popupHeight;
+        popup.Height = popupHeight;
     }
  
     public void UpdateWidth() {
         // Extra width is added only when more than 20 rows exist, the case where a scroll bar is
         // shown.
-        double popupWidth = listBox.dxe()!=null && (listBox.dxe().Count > maxVisibleRows) ? listBox.edr() : 0d;
-        double newWidth = listBox.bmu(listBox.ecp()[0], maxColumnWidth);
+        double popupWidth = listBox.GetItems()!=null && (listBox.GetItems().Count > maxVisibleRows) ? listBox.GetScrollBarWidth() : 0d;
+        double newWidth = listBox.MeasureColumnWidth(listBox.GetColumns()[0], maxColumnWidth);
         double deltaWidth = newWidth + popupWidth;
         // Container must be at least popupMinWidth wide
         if (deltaWidth < popupMinWidth) {
             // The column is widened so column plus scroll width reaches 80. With newWidth 50 and
             // no scroll width, the column is set to 80.
-            listBox.ecp()[0].SetWidth(popupMinWidth - popupWidth);
+            listBox.GetColumns()[0].SetWidth(popupMinWidth - popupWidth);
             deltaWidth = popupMinWidth;
         } else {
-            listBox.ecp()[0].SetWidth(newWidth);
+            listBox.GetColumns()[0].SetWidth(newWidth);
         }
-        bdj.Width = deltaWidth;
+        popup.Width = deltaWidth;
     }
 
-    public int GetSelectedIndex() => listBox.bmw();
+    public int GetSelectedIndex() => listBox.GetCommittedIndex();
 
     public void SetSelectedIndex(int e) {
-        listBox.bmv(e);
+        listBox.CommitIndex(e);
     }
 
-    public string GetSelectedValue() => listBox.edm();
+    public string GetSelectedValue() => listBox.GetCommittedValue();
 
-    public string GetSelectedText() => listBox.bmu();
+    public string GetSelectedText() => listBox.GetText();
 
     public void SetSelectedText(string e) {
-        listBox.bmu(e);
+        listBox.SetText(e);
     }
 
     public void AddSelectionChanged(EventHandler e) => SelectionChanged += e;

@@ -26,19 +26,19 @@ internal sealed class SelectionListBox : ListBox {
     #endregion
     #region Items
 
-    public List<GridColumnSpec> ecp() => columns;
+    public List<GridColumnSpec> GetColumns() => columns;
 
-    public double eck() => rowHeight;
+    public double GetRowHeight() => rowHeight;
 
-    public double edr() => SystemParameters.VerticalScrollBarWidth;
+    public double GetScrollBarWidth() => SystemParameters.VerticalScrollBarWidth;
 
-    public List<object> dxe() => items;
+    public List<object> GetItems() => items;
 
     /// <summary>
     /// Fills the list with the new names; for a join the names of the joined side follow, each
     /// name once.
     /// </summary>
-    public void axv(IEnumerable<string> newNames, IEnumerable<string> lojNames, bool isJoin) {
+    public void SetItems(IEnumerable<string> newNames, IEnumerable<string> lojNames, bool isJoin) {
         var names = isJoin ? newNames.Concat(lojNames).Distinct() : newNames;
         Fill(names.Cast<object>());
     }
@@ -46,18 +46,18 @@ internal sealed class SelectionListBox : ListBox {
     /// <summary>
     /// Fills the list with the items of the source that the selector accepts.
     /// </summary>
-    public void axv(IEnumerable itemsSource, Func<object, bool> selector) {
+    public void SetFilteredItems(IEnumerable itemsSource, Func<object, bool> selector) {
         Fill(itemsSource.Cast<object>().Where(selector));
     }
 
-    public bool axv() => items.Count > 0;
+    public bool HasItems() => items.Count > 0;
 
     private void Fill(IEnumerable<object> e) {
         items.Clear();
         items.AddRange(e);
         Items.Refresh();
         // The text stays; it selects its item again if the new list has one.
-        bmu(text);
+        SetText(text);
     }
 
     /// <summary>
@@ -79,17 +79,17 @@ internal sealed class SelectionListBox : ListBox {
     #endregion
     #region Selection
 
-    public int bmw() => committedIndex;
+    public int GetCommittedIndex() => committedIndex;
 
-    public void bmv(int e) {
-        bmu(e, true);
+    public void CommitIndex(int e) {
+        SelectIndex(e, true);
         Commit();
     }
 
     /// <summary>
     /// Selects the row (-1 selects none) and, if asked, scrolls it into view.
     /// </summary>
-    public void bmu(int index, bool scrollIntoView) {
+    public void SelectIndex(int index, bool scrollIntoView) {
         SelectedIndex = index >= 0 && index < items.Count ? index : -1;
         if (scrollIntoView && SelectedItem != null) {
             ScrollIntoView(SelectedItem);
@@ -99,7 +99,7 @@ internal sealed class SelectionListBox : ListBox {
     /// <summary>
     /// The width the column needs for its widest text, at most maxWidth.
     /// </summary>
-    public double bmu(GridColumnSpec column, double maxWidth) {
+    public double MeasureColumnWidth(GridColumnSpec column, double maxWidth) {
         var typeface = new Typeface(FontFamily, FontStyle, FontWeight, FontStretch);
         double width = 0d;
         foreach (var item in items) {
@@ -110,28 +110,28 @@ internal sealed class SelectionListBox : ListBox {
         return Math.Min(width + textPadding, maxWidth);
     }
 
-    public string bmu() => text;
+    public string GetText() => text;
 
     /// <summary>
     /// Keeps the text and selects the first item with that text, ignoring case; none if no item has
     /// it.
     /// </summary>
-    public void bmu(string e) {
+    public void SetText(string e) {
         text = e ?? string.Empty;
-        bmu(items.FindIndex(i => string.Equals(Convert.ToString(i), text, StringComparison.OrdinalIgnoreCase)), true);
+        SelectIndex(items.FindIndex(i => string.Equals(Convert.ToString(i), text, StringComparison.OrdinalIgnoreCase)), true);
         committedIndex = SelectedIndex;
     }
 
     /// <summary>
     /// The committed item's text; empty when none is committed.
     /// </summary>
-    public string edm() => committedIndex < 0 ? string.Empty : Convert.ToString(items[committedIndex]);
+    public string GetCommittedValue() => committedIndex < 0 ? string.Empty : Convert.ToString(items[committedIndex]);
 
     /// <summary>
     /// Drops the keyboard focus from the rows, so no row shows a focus frame when the list opens
     /// again.
     /// </summary>
-    public void eeg() {
+    public void ClearRowFocus() {
         if (IsKeyboardFocusWithin) {
             System.Windows.Input.Keyboard.ClearFocus();
         }
@@ -140,7 +140,7 @@ internal sealed class SelectionListBox : ListBox {
     /// <summary>
     /// Scrolls back to the first row, or to the selected row when there is one.
     /// </summary>
-    public void eee() {
+    public void ResetScrollPosition() {
         if (SelectedItem != null) {
             ScrollIntoView(SelectedItem);
         } else if (items.Count > 0) {
