@@ -107,7 +107,7 @@ internal abstract class DropDownBase : UserControl {
         var senderButton = (ButtonBase)sender;
         // Picks the border of whichever part raised the change, so each half shows its own pressed
         // state.
-        var senderBorder = (object)senderButton == button ? buttonBorders[0] : buttonBorders[1];
+        var senderBorder = senderButton == button ? buttonBorders[0] : buttonBorders[1];
         if (senderButton.IsPressed) {
             SetButtonPressedState(senderBorder);
         } else {
@@ -179,35 +179,35 @@ internal abstract class DropDownBase : UserControl {
         set { button.Image = value; }
     }
 
-    public double GetIconWidth() => button.l1lilliIililI;
+    public double GetIconWidth() => button.IconWidth;
 
-    public void SetIconWidth(double e) => button.l1lilliIililI = e;
+    public void SetIconWidth(double e) => button.IconWidth = e;
 
-    public double GetIconHeight() => button.ii1i1i1IIlll;
+    public double GetIconHeight() => button.IconHeight;
 
-    public void SetIconHeight(double e) => button.ii1i1i1IIlll = e;
+    public void SetIconHeight(double e) => button.IconHeight = e;
 
-    public int GetIconPadding() => button.l11iIIlIi1iI1;
+    public int GetIconPadding() => button.IconPadding;
 
-    public void SetIconPadding(int e) => button.l11iIIlIi1iI1 = e;
+    public void SetIconPadding(int e) => button.IconPadding = e;
 
     public string GetText() => button.Text;
 
     public void SetText(string e) => button.Text = e;
 
-    public int GetIconMargin() => button.I1iIil1Il1II;
+    public int GetIconMargin() => button.IconMargin;
 
-    public void SetIconMargin(int e) => button.I1iIil1Il1II = e;
+    public void SetIconMargin(int e) => button.IconMargin = e;
 
-    public System.Windows.Controls.Orientation GetOrientation() => button.l1IllliilI1li;
+    public System.Windows.Controls.Orientation GetOrientation() => button.Orientation;
 
     public void SetOrientation(System.Windows.Controls.Orientation e) {
-        button.l1IllliilI1li = e;
+        button.Orientation = e;
     }
 
-    public double GetSpacing() => button.iilIIiiiliIl;
+    public double GetSpacing() => button.Spacing;
 
-    public void SetSpacing(double e) => button.iilIIiiiliIl = e;
+    public void SetSpacing(double e) => button.Spacing = e;
 
     public bool GetIsActive() => isActive;
 

@@ -53,35 +53,35 @@ namespace App.Ui
         }
 
         /// <summary>Icon width.</summary>
-        public double l1lilliIililI
+        public double IconWidth
         {
             get { return _icon.Width; }
             set { _icon.Width = value; }
         }
 
         /// <summary>Icon height.</summary>
-        public double ii1i1i1IIlll
+        public double IconHeight
         {
             get { return _icon.Height; }
             set { _icon.Height = value; }
         }
 
         /// <summary>Space inside the icon's frame, on every side.</summary>
-        public int l11iIIlIi1iI1
+        public int IconPadding
         {
             get { return (int)_iconBorder.Padding.Left; }
             set { _iconBorder.Padding = new Thickness(value); }
         }
 
         /// <summary>Space around the icon's frame, on every side.</summary>
-        public int I1iIil1Il1II
+        public int IconMargin
         {
             get { return (int)_iconBorder.Margin.Left; }
             set { _iconBorder.Margin = new Thickness(value); }
         }
 
         /// <summary>Horizontal puts the text right of the icon, Vertical below it.</summary>
-        public Orientation l1IllliilI1li
+        public Orientation Orientation
         {
             get { return _panel.Orientation; }
             set
@@ -92,7 +92,7 @@ namespace App.Ui
         }
 
         /// <summary>Gap between the icon and the text.</summary>
-        public double iilIIiiiliIl
+        public double Spacing
         {
             get { return _spacing; }
             set
