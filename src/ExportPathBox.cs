@@ -26,7 +26,7 @@ internal sealed class ExportPathBox : TextBox {
     /// without an extension gets the default one.
     /// </summary>
     public bool Validate(bool addExtension, Action onFail) {
-        if (!TextBoxValidator.bih(this, "Enter the path of the file.", false, onFail)) {
+        if (!TextBoxValidator.Validate(this, "Enter the path of the file.", false, onFail)) {
             return false;
         }
         try {

@@ -7,7 +7,7 @@ internal static class TextBoxValidator {
     /// A blank box fails unless blanks are allowed: the callback runs, the box takes the focus
     /// and the message is shown, in that order.
     /// </summary>
-    public static bool bih(TextBox box, string message, bool allowEmpty, Action onFail) {
+    public static bool Validate(TextBox box, string message, bool allowEmpty, Action onFail) {
         if (allowEmpty || !string.IsNullOrWhiteSpace(box.Text)) {
             return true;
         }

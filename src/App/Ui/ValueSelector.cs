@@ -96,7 +96,7 @@ namespace App.Ui
             switch (this.selection.GetSelectionMode())
             {
                 case global::SelectionMode.Single:
-                    return TextBoxValidator.bih(this.InputBox, Morph.CSContracts.Localization.Localizer.Localize(ResourceNames.rn(1749347588)), false, null);
+                    return TextBoxValidator.Validate(this.InputBox, Morph.CSContracts.Localization.Localizer.Localize(ResourceNames.rn(1749347588)), false, null);
                 case global::SelectionMode.MultipleSelect:
                     // An empty multiple selection fails validation. Focus moves to the list before
                     // the message is shown. Modes other than these two always pass.
@@ -167,7 +167,7 @@ namespace App.Ui
             try
             {
                 // The summary and ValueChanged are updated only when the dialog returns true.
-                if (PickerDialog.czx(this.selection, this.GetFilePath(), System.Windows.Window.GetWindow(this)))
+                if (PickerDialog.PickFiles(this.selection, this.GetFilePath(), System.Windows.Window.GetWindow(this)))
                 {
                     this.UpdateSummary();
                     this.OnValueChanged(EventArgs.Empty);
