@@ -21,12 +21,12 @@ namespace App.Ui
             InitializeComponent();
             // The grid columns are set up once here; the "FileName" key field must match a
             // property of FileListItem.
-            LoadFileDefWrapper();
+            InitializeFileGrid();
         }
 
         public string FolderPath { set; get; } = string.Empty;
 
-        private void LoadFileDefWrapper()
+        private void InitializeFileGrid()
         {
             fileGrid.SetItemType(typeof(FileListItem));
             fileGrid.SetKeyField("FileName");
@@ -36,7 +36,7 @@ namespace App.Ui
             fileGrid.AddColumn(Localizer.Localize("Extension"), "Extension", 50, TextAlignment.Left, string.Empty);
             fileGrid.AddColumn(Localizer.Localize("FileSize"), "Length", 100, TextAlignment.Right, "FileSize");
             fileGrid.AddColumn(Localizer.Localize("FilePath"), "FilePath", 150, TextAlignment.Left, "Path");
-            fileGrid.RowContextMenu = igContextMenu;
+            fileGrid.RowContextMenu = fileContextMenu;
         }
 
         public FileSelection GetSearcher()
@@ -53,18 +53,18 @@ namespace App.Ui
             }
 
             _searcher = value;
-            InitialFileDefWithFileDef();
+            LoadSearcherSettings();
         }
 
         /// <summary>
         /// The controls are filled from the searcher; their change events can start list refreshes
         /// while this runs.
         /// </summary>
-        private void InitialFileDefWithFileDef()
+        private void LoadSearcherSettings()
         {
-            SetFileName(_searcher.GetSearchText());
-            SetSelectedFolder(_searcher.GetSearchExtension());
-            SetViewMode(_searcher.GetSearchMode());
+            SetSearchText(_searcher.GetSearchText());
+            SetSelectedExtension(_searcher.GetSearchExtension());
+            SetMatchMode(_searcher.GetSearchMode());
             UpdateSearchControlVisibility();
             UpdateModeLabel();
         }
@@ -72,14 +72,14 @@ namespace App.Ui
         private void UpdateSearchControlVisibility()
         {
             // The extension label and combo only appear in plain-text mode.
-            WpfUtil.SetVisibility(GetViewMode() == MatchMode.PlainText, folderLabel, folderCombo);
+            WpfUtil.SetVisibility(GetMatchMode() == MatchMode.PlainText, extensionLabel, extensionCombo);
         }
 
         private void UpdateModeLabel()
         {
             // The labels are picked by the numeric value of the mode, so their order must follow
             // the MatchMode values.
-            modeLabel.Text = HelperUtil.Choose<string>((int)GetViewMode(), new string[] { "Name:", "Pattern:", "Expression:" });
+            modeLabel.Text = HelperUtil.Choose<string>((int)GetMatchMode(), new string[] { "Name:", "Pattern:", "Expression:" });
         }
 
         public void RefreshFileList()
@@ -93,9 +93,9 @@ namespace App.Ui
                 // zero.
                 if (GetSearcher() != null && FolderPath != null && !string.IsNullOrWhiteSpace(FolderPath))
                 {
-                    foreach (string i in FileSelection.GetMatchingFiles(FolderPath, FindFileName, GetSelectedFolder(), GetViewMode()))
+                    foreach (string path in FileSelection.GetMatchingFiles(FolderPath, SearchText, GetSelectedExtension(), GetMatchMode()))
                     {
-                        FileInfo file = new FileInfo(i);
+                        FileInfo file = new FileInfo(path);
                         _fileInfoList.Add(new FileListItem(file.FullName, file.Length, file.LastWriteTime));
                     }
                 }
@@ -105,12 +105,12 @@ namespace App.Ui
                     PluralHelper.GetPlural(PluralRules.GetCurrentRule(), Localizer.Localize("ResultItem"), _fileInfoList.Count), _fileInfoList.Count);
                 WpfUtil.SetVisibility(false, errorBox);
             }
-            catch (Exception ee)
+            catch (Exception ex)
             {
                 fileGrid.SetItems(null);
                 fileGrid.RefreshData(false, true);
                 countText.Text = string.Empty;
-                errorBox.Message = ee.Message;
+                errorBox.Message = ex.Message;
 
                 WpfUtil.SetVisibility(true, errorBox);
             }
@@ -128,37 +128,37 @@ namespace App.Ui
             // The every-file entry is always the first entry and is selected by default, in front
             // of the semicolon-separated extensions.
             pattern.Insert(0, ResourceNames.rn(1749347830));
-            folderCombo.ItemsSource = pattern;
-            folderCombo.SelectedIndex = 0;
+            extensionCombo.ItemsSource = pattern;
+            extensionCombo.SelectedIndex = 0;
         }
 
-        private string FindFileName
+        private string SearchText
         {
-            get { return folderBox.Text; }
+            get { return searchTextBox.Text; }
         }
 
-        private void SetFileName(string fileName)
+        private void SetSearchText(string text)
         {
-            folderBox.Text = fileName;
+            searchTextBox.Text = text;
         }
 
-        public string GetSelectedFolder()
+        public string GetSelectedExtension()
         {
             // This throws when nothing is selected in the combo.
-            return folderCombo.SelectedValue.ToString();
+            return extensionCombo.SelectedValue.ToString();
         }
 
-        public void SetSelectedFolder(string extension)
+        public void SetSelectedExtension(string extension)
         {
-            folderCombo.SelectedValue = extension;
+            extensionCombo.SelectedValue = extension;
         }
 
-        public MatchMode GetViewMode()
+        public MatchMode GetMatchMode()
         {
             return (MatchMode)modeSelector.SelectedMode;
         }
 
-        public void SetViewMode(MatchMode mode)
+        public void SetMatchMode(MatchMode mode)
         {
             modeSelector.SelectedMode = (int)mode;
         }
@@ -169,33 +169,33 @@ namespace App.Ui
         /// </summary>
         public bool CommitSettings()
         {
-            GetSearcher().SetSearchText(folderBox.Text);
-            GetSearcher().SetSearchExtension(GetSelectedFolder());
+            GetSearcher().SetSearchText(searchTextBox.Text);
+            GetSearcher().SetSearchExtension(GetSelectedExtension());
             return true;
         }
 
         private void modeSelector_SelectedIndexChanged(object sender, EventArgs e)
         {
             // The searcher must be set before the mode changes, or this fails on a null searcher.
-            GetSearcher().SetSearchMode(GetViewMode());
+            GetSearcher().SetSearchMode(GetMatchMode());
             UpdateSearchControlVisibility();
             UpdateModeLabel();
             RefreshFileList();
         }
 
-        private void folderBox_TextChanged(object sender, TextChangedEventArgs e)
+        private void searchTextBox_TextChanged(object sender, TextChangedEventArgs e)
         {
             RefreshFileList();
         }
 
-        private void folderCombo_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        private void extensionCombo_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             RefreshFileList();
         }
 
         private void OpenContextMenu_Opened(object sender, RoutedEventArgs e)
         {
-            var openMenuItem = (MenuItem)LogicalTreeHelper.FindLogicalNode(igContextMenu, "FileOpenMenu");
+            var openMenuItem = (MenuItem)LogicalTreeHelper.FindLogicalNode(fileContextMenu, "FileOpenMenu");
             // Opening is only enabled when the current row index is from 0 to Count - 1; with an
             // empty list no index passes.
             openMenuItem.IsEnabled = NumberUtil.IsBetween<int>(fileGrid.GetCurrentRowIndex(), 0, _fileInfoList.Count - 1, true, true);
@@ -227,13 +227,13 @@ namespace App.Ui
                 // type.
                 System.Diagnostics.Process.Start(selectedItem.FilePath);
             }
-            catch (Exception ee)
+            catch (Exception ex)
             {
-                ErrorReporter.ShowError(string.Format(Localizer.Localize("ExecuteFailedAndError"), ee.Message));
+                ErrorReporter.ShowError(string.Format(Localizer.Localize("ExecuteFailedAndError"), ex.Message));
             }
         }
 
-        private ContextMenu igContextMenu => (ContextMenu)this.FindResource("igContextMenu");
+        private ContextMenu fileContextMenu => (ContextMenu)this.FindResource("fileContextMenu");
         private FileSelection _searcher;
         private string _supportExtensions = string.Empty;
         private List<FileListItem> _fileInfoList = new List<FileListItem>();
