@@ -127,8 +127,8 @@ namespace App.Ui
         /// </summary>
         private void RefreshButtonEnablements()
         {
-            // The entry box is usable only while at least one entry is selected.
-            entryBox.IsEnabled = listBox.SelectedItems.Count > 0;
+            // The remove button is usable only while at least one entry is selected.
+            removeButton.IsEnabled = listBox.SelectedItems.Count > 0;
         }
 
         /// <summary>
@@ -216,20 +216,20 @@ namespace App.Ui
         }
 
         /// <summary>
-        /// Gets the text of the entry box.
+        /// Gets the text of the remove button.
         /// </summary>
-        /// <returns>The entry text.</returns>
+        /// <returns>The button text.</returns>
         public string GetText()
         {
-            return entryBox.Text;
+            return removeButton.Text;
         }
 
         /// <summary>
-        /// Sets the text of the entry box.
+        /// Sets the text of the remove button.
         /// </summary>
         public void SetText(string text)
         {
-            entryBox.Text = text;
+            removeButton.Text = text;
         }
 
         /// <summary>
@@ -244,9 +244,9 @@ namespace App.Ui
         /// <summary>
         /// Sets the text to use for the given item's value if its value is an empty string.
         /// </summary>
-        public void SetFallbackValue(string pIfEmpty)
+        public void SetFallbackValue(string fallbackValue)
         {
-            itemValueIfEmpty = pIfEmpty;
+            itemValueIfEmpty = fallbackValue;
         }
 
         /// <summary>
