@@ -44,7 +44,7 @@ internal sealed class DropIndicatorAdorner : Adorner
       // underneath.
       IsHitTestVisible = false;
 
-      SetFullHeight(lookForward);
+      SetLookForward(lookForward);
       HorizontalOffset = offset;
       SetVerticalExtent(dropLineHeight);
    }
@@ -52,7 +52,7 @@ internal sealed class DropIndicatorAdorner : Adorner
    /// <summary>
    /// Gets a value indicating whether the line is drawn on the forward side
    /// </summary>
-   public bool IsFullHeight()
+   public bool IsLookForward()
    {
       return _lookForward;
    }
@@ -60,7 +60,7 @@ internal sealed class DropIndicatorAdorner : Adorner
    /// <summary>
    /// Sets a value indicating whether the line is drawn on the forward side
    /// </summary>
-   public void SetFullHeight(bool value)
+   public void SetLookForward(bool value)
    {
       _lookForward = value;
    }
@@ -96,10 +96,10 @@ internal sealed class DropIndicatorAdorner : Adorner
    /// <param name="drawingContext">DrawingContext to call into</param>
    protected override void OnRender(DrawingContext drawingContext)
    {
-      // The line sits at the element's left edge, or at its right edge when IsFullHeight() is
+      // The line sits at the element's left edge, or at its right edge when IsLookForward() is
       // true, then shifts by HorizontalOffset; for a width of 120 and an offset of 3 that gives x
       // = 123 or x = 3.
-      double offsetX = (IsFullHeight() ? AdornedElement.RenderSize.Width : 0) + HorizontalOffset;
+      double offsetX = (IsLookForward() ? AdornedElement.RenderSize.Width : 0) + HorizontalOffset;
       // With no explicit extent, the line spans the element's full rendered height.
       double offsetY = GetVerticalExtent() ?? AdornedElement.RenderSize.Height;
       var start = new System.Windows.Point(offsetX, 0);

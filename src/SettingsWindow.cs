@@ -68,7 +68,7 @@ internal sealed class SettingsWindow : LocalizedWindow
    /// <summary>
    /// Show QuickTutorialWin
    /// </summary>
-   public static void OpenSettings(Window owner)
+   public static void OpenQuickTutorial(Window owner)
    {
       // Keeps at most one tutorial window open: a second call brings the existing one to the front
       // instead of creating another.

@@ -51,7 +51,7 @@ namespace CSViewer
         {
             if (AppSettings.GetInstance().ShowQuickTutorial)
             {
-                SettingsWindow.OpenSettings(this);
+                SettingsWindow.OpenQuickTutorial(this);
             }
         }
 
@@ -222,7 +222,7 @@ namespace CSViewer
 
         private void QuickTutorial_Click(object sender, RoutedEventArgs e)
         {
-            SettingsWindow.OpenSettings(this);
+            SettingsWindow.OpenQuickTutorial(this);
         }
 
         private void Subscribe_Click(object sender, RoutedEventArgs e)

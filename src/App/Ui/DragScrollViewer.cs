@@ -121,32 +121,32 @@ namespace App.Ui
 
         public int GetAutoScrollInterval()
         {
-            return _autoScrollSpeed;
+            return _autoScrollInterval;
         }
 
         public void SetAutoScrollInterval(int value)
         {
-            _autoScrollSpeed = value;
+            _autoScrollInterval = value;
         }
 
         public int GetEdgeZoneSize()
         {
-            return _autoScrollMargin;
+            return _edgeZoneSize;
         }
 
         public void SetEdgeZoneSize(int value)
         {
-            _autoScrollMargin = value;
+            _edgeZoneSize = value;
         }
 
         public int GetAutoScrollStep()
         {
-            return _wheelScrollSize;
+            return _autoScrollStep;
         }
 
         public void SetAutoScrollStep(int value)
         {
-            _wheelScrollSize = value;
+            _autoScrollStep = value;
         }
 
         public Orientation ScrollOrientation
@@ -435,9 +435,9 @@ namespace App.Ui
         private bool _isDragMoved;
         private MouseButtonEventHandler _verticalBarMouseDown;
         private MouseButtonEventHandler _horizontalBarMouseDown;
-        private int _autoScrollSpeed = 50;
-        private int _autoScrollMargin = 50;
-        private int _wheelScrollSize = 10;
+        private int _autoScrollInterval = 50;
+        private int _edgeZoneSize = 50;
+        private int _autoScrollStep = 10;
         private Orientation _autoScrollOrientation = Orientation.Vertical;
     }
 }
