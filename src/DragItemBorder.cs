@@ -36,16 +36,15 @@ internal sealed class DragItemBorder : Border
         // column for the toggle bar.
         WpfUtil.AddGridColumns(_grid, new GridLength[] { GridLength.Auto, new GridLength(1, GridUnitType.Star), new GridLength(58) });
         Child = _grid;
-        _icon = TimerFactory.CreateImage((ImageSource)null, 16, 16, new Thickness(5, 5, 0, 5), HorizontalAlignment.Left, VerticalAlignment.Center, null);
+        _icon = TimerFactory.CreateImage(null, 16, 16, new Thickness(5, 5, 0, 5), HorizontalAlignment.Left, VerticalAlignment.Center, null);
         _icon.AllowDrop = true;
         WpfUtil.AddToGrid(_icon, _grid, 0, 0, 1, 1);
         _label = TimerFactory.CreateTextBlock(string.Empty, new Thickness(5), HorizontalAlignment.Stretch, VerticalAlignment.Center, false, true, false, null);
         _label.AllowDrop = true;
         WpfUtil.AddToGrid(_label, _grid, 1, 0, 1, 1);
-        OrientedToggleBar toggleBar = new OrientedToggleBar();
-        toggleBar.SetOrientation(Orientation.Horizontal);
-        toggleBar.Margin = new Thickness(5);
-        _toggleBar = toggleBar;
+        _toggleBar = new OrientedToggleBar();
+        _toggleBar.SetOrientation(Orientation.Horizontal);
+        _toggleBar.Margin = new Thickness(5);
         // Pressing or focusing the toggle bar selects the row first, so the row is selected before
         // the toggle bar handles the input.
         _toggleBar.PreviewMouseDown += ToggleBar_PreviewMouseDown;

@@ -25,13 +25,13 @@ internal sealed class WindowManager
     {
         // The hooks run whenever a dialog or error report opens, so the tool windows cannot be
         // used while one of them is up.
-        DialogHost.SetBeforeShow(new Action(DisableWindows));
+        DialogHost.SetBeforeShow(DisableWindows);
 
-        DialogHost.SetAfterClose(new Action(EnableWindows));
+        DialogHost.SetAfterClose(EnableWindows);
 
-        ErrorReporter.AddShowingHandler(new EventHandler(ErrorReporter_Showing));
+        ErrorReporter.AddShowingHandler(ErrorReporter_Showing);
 
-        ErrorReporter.AddClosedHandler(new EventHandler(ErrorReporter_Closed));
+        ErrorReporter.AddClosedHandler(ErrorReporter_Closed);
     }
 
     public MainWindow GetMainWindow()
@@ -96,35 +96,35 @@ internal sealed class WindowManager
     public void DisableWindows()
     {
         // A null window means it is not open, so it is skipped.
-        SearchDatasetWindow? window1 = GetSearchWindow();
+        SearchDatasetWindow? searchWindow = GetSearchWindow();
 
-        if (window1 != null)
+        if (searchWindow != null)
         {
-            window1!.IsEnabled = false;
+            searchWindow.IsEnabled = false;
         }
 
-        CellProfilerWindow? window = GetProfilerWindow();
+        CellProfilerWindow? profilerWindow = GetProfilerWindow();
 
-        if (window != null)
+        if (profilerWindow != null)
         {
-            window!.IsEnabled = false;
+            profilerWindow.IsEnabled = false;
         }
     }
 
     public void EnableWindows()
     {
-        SearchDatasetWindow? window1 = GetSearchWindow();
+        SearchDatasetWindow? searchWindow = GetSearchWindow();
 
-        if (window1 != null)
+        if (searchWindow != null)
         {
-            window1!.IsEnabled = true;
+            searchWindow.IsEnabled = true;
         }
 
-        CellProfilerWindow? window = GetProfilerWindow();
+        CellProfilerWindow? profilerWindow = GetProfilerWindow();
 
-        if (window != null)
+        if (profilerWindow != null)
         {
-            window!.IsEnabled = true;
+            profilerWindow.IsEnabled = true;
         }
     }
 
@@ -138,10 +138,10 @@ internal sealed class WindowManager
             // it.
             SetSearchWindow(new SearchDatasetWindow(_configuration.SearchDatasetWindowLocationAndSize)
             {
-                Owner = (Window)GetMainWindow()
+                Owner = GetMainWindow()
             });
 
-            GetSearchWindow()!.Closing += new CancelEventHandler(SearchDatasetWindow_Closing);
+            GetSearchWindow()!.Closing += SearchDatasetWindow_Closing;
 
             GetSearchWindow()!.Show();
         }
@@ -162,10 +162,10 @@ internal sealed class WindowManager
 
         SetProfilerWindow(new CellProfilerWindow(GetDocument().GetPreList(), GetDocument().GetPreAssemblyHierarchy(), _configuration.CellProfilerWindowLocationAndSize)
         {
-            Owner = (Window)GetMainWindow()
+            Owner = GetMainWindow()
         });
 
-        GetProfilerWindow()!.Closing += new CancelEventHandler(CellProfilerWindow_Closing);
+        GetProfilerWindow()!.Closing += CellProfilerWindow_Closing;
 
         GetProfilerWindow()!.Show();
     }

@@ -129,33 +129,33 @@ public static class WpfHelpers
     /// Keeps at most the first three lines, each cut to 150 characters with an ellipsis; single-line
     /// text is cut the same way. Null or empty text gives an empty string.
     /// </summary>
-    public static string TruncateLines(string me)
+    public static string TruncateLines(string text)
     {
-        if (!string.IsNullOrEmpty(me))
+        const int MaxCharactersInOneLine = 150;
+        if (!string.IsNullOrEmpty(text))
         {
-            var idx = me.IndexOf(Environment.NewLine);
+            var idx = text.IndexOf(Environment.NewLine);
             if (idx == -1)
             {
-                idx = me.IndexOf('\n');
+                idx = text.IndexOf('\n');
             }
             if (idx == -1)
             {
-                idx = me.IndexOf('\v');
+                idx = text.IndexOf('\v');
             }
             if (idx == -1)
             {
-                idx = me.IndexOf('\f');
+                idx = text.IndexOf('\f');
             }
             if (idx == -1)
             {
-                idx = me.IndexOf('\r');
+                idx = text.IndexOf('\r');
             }
 
             if (idx > -1)
             {
-                var lines = me.Split(new[] { Environment.NewLine, "\n", "\v", "\f", "\r" },
-                                     StringSplitOptions.None).Take(3).ToArray();
-                const int MaxCharactersInOneLine = 150;
+                var lines = text.Split(new[] { Environment.NewLine, "\n", "\v", "\f", "\r" },
+                                       StringSplitOptions.None).Take(3).ToArray();
                 for (var i = 0; i <= lines.Length - 1; i++)
                 {
                     lines[i] = StringUtil.AbbreviateWithEllipsis(lines[i], MaxCharactersInOneLine);
@@ -163,7 +163,7 @@ public static class WpfHelpers
 
                 return string.Join(Environment.NewLine, lines);
             }
-            return StringUtil.AbbreviateWithEllipsis(me, 150);
+            return StringUtil.AbbreviateWithEllipsis(text, MaxCharactersInOneLine);
         }
         return string.Empty;
     }

@@ -82,10 +82,10 @@ namespace App.Ui
                         this.Label,
                         this.InputBox,
                         this.BrowseButton});
-            Morph.CSContracts.Util.WpfUtil.SetVisibility((this.IsSingleMode() == false), new System.Windows.UIElement[] {
+            Morph.CSContracts.Util.WpfUtil.SetVisibility(!this.IsSingleMode(), new System.Windows.UIElement[] {
                         this.ListPanel});
             // Browse can only be pressed while a path is typed.
-            Morph.CSContracts.Util.WpfUtil.EnableControls((string.IsNullOrEmpty(this.GetInputText()) == false), new System.Windows.UIElement[] {
+            Morph.CSContracts.Util.WpfUtil.EnableControls(!string.IsNullOrEmpty(this.GetInputText()), new System.Windows.UIElement[] {
                         this.BrowseButton});
             // Committed fires on every refresh, including each keystroke in the input box.
             this.RaiseCommitted();
@@ -196,7 +196,7 @@ namespace App.Ui
             {
                 // A null or empty list shows the fixed text. Otherwise the count is shown as a
                 // quantity string.
-                this.SummaryText.Text = (Morph.CSContracts.Util.CollectionUtil.IsListNullOrEmpty(this.selection.GetFileNames()) == false)
+                this.SummaryText.Text = !Morph.CSContracts.Util.CollectionUtil.IsListNullOrEmpty(this.selection.GetFileNames())
                     ? Morph.CSContracts.Util.ContractsUtil.QuantityString(this.selection.GetFileNames().Count, ResourceNames.rn(1749347653))
                     : ResourceNames.rn(1749347645);
                 return;
@@ -215,28 +215,26 @@ namespace App.Ui
         {
             add
             {
-                System.EventHandler handler2;
-                System.EventHandler handler = this.valueChanged;
+                EventHandler previous;
+                EventHandler current = this.valueChanged;
                 do
                 {
-                    handler2 = handler;
-                    System.EventHandler handler3 = ((System.EventHandler)(System.Delegate.Combine(handler2, value)));
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.valueChanged, handler3, handler2);
+                    previous = current;
+                    current = Interlocked.CompareExchange(ref this.valueChanged, (EventHandler)Delegate.Combine(previous, value), previous);
                 }
-                while ((handler != handler2));
+                while (current != previous);
             }
             // Same retry loop as add, using Remove.
             remove
             {
-                System.EventHandler handler2;
-                System.EventHandler handler = this.valueChanged;
+                EventHandler previous;
+                EventHandler current = this.valueChanged;
                 do
                 {
-                    handler2 = handler;
-                    System.EventHandler handler3 = ((System.EventHandler)(System.Delegate.Remove(handler2, value)));
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.valueChanged, handler3, handler2);
+                    previous = current;
+                    current = Interlocked.CompareExchange(ref this.valueChanged, (EventHandler)Delegate.Remove(previous, value), previous);
                 }
-                while ((handler != handler2));
+                while (current != previous);
             }
         }
 
@@ -244,27 +242,25 @@ namespace App.Ui
         {
             add
             {
-                System.EventHandler handler2;
-                System.EventHandler handler = this.committed;
+                EventHandler previous;
+                EventHandler current = this.committed;
                 do
                 {
-                    handler2 = handler;
-                    System.EventHandler handler3 = ((System.EventHandler)(System.Delegate.Combine(handler2, value)));
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.committed, handler3, handler2);
+                    previous = current;
+                    current = Interlocked.CompareExchange(ref this.committed, (EventHandler)Delegate.Combine(previous, value), previous);
                 }
-                while ((handler != handler2));
+                while (current != previous);
             }
             remove
             {
-                System.EventHandler handler2;
-                System.EventHandler handler = this.committed;
+                EventHandler previous;
+                EventHandler current = this.committed;
                 do
                 {
-                    handler2 = handler;
-                    System.EventHandler handler3 = ((System.EventHandler)(System.Delegate.Remove(handler2, value)));
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.committed, handler3, handler2);
+                    previous = current;
+                    current = Interlocked.CompareExchange(ref this.committed, (EventHandler)Delegate.Remove(previous, value), previous);
                 }
-                while ((handler != handler2));
+                while (current != previous);
             }
         }
 
@@ -291,13 +287,13 @@ namespace App.Ui
             {
                 // An extension is appended only when the path has none. For example, "report" with
                 // ".csv" gives "report.csv", while "report.txt" stays as it is.
-                if ((((string.IsNullOrEmpty(extension) == false)) && string.IsNullOrEmpty(Path.GetExtension(path))))
+                if (!string.IsNullOrEmpty(extension) && string.IsNullOrEmpty(Path.GetExtension(path)))
                 {
-                    path = (path + extension);
+                    path += extension;
                 }
                 // A missing file is thrown into the catch below, so it and any failure from
                 // Process.Start reach the user through the same notification.
-                if ((File.Exists(path) == false))
+                if (!File.Exists(path))
                 {
                     throw new Exception(string.Format(Morph.CSContracts.Localization.Localizer.Localize(ResourceNames.rn(1749347664)), path));
                 }
