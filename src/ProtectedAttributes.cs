@@ -29,9 +29,9 @@ internal static class ProtectedAttributes {
     /// </summary>
     /// <param name="self">対象XElement。</param>
     /// <param name="localName">ノード名。</param>
-    /// <param name="clmKey">暗号化キー。</param>
+    /// <param name="key">暗号化キー。</param>
     /// <returns>復号化された属性。</returns>
-    internal static string ReadProtectedAttribute(XElement self, string localName, string clmKey) {
+    internal static string ReadProtectedAttribute(XElement self, string localName, string key) {
         string encPassword = XmlUtil.GetXAttributeValue(self, localName, true, false);
         // Null or empty values are returned as they are, so a missing attribute never reaches
         // Decrypt.
@@ -39,7 +39,7 @@ internal static class ProtectedAttributes {
             return encPassword;
         }
 
-        return StringProtector.Decrypt(encPassword, clmKey);
+        return StringProtector.Decrypt(encPassword, key);
     }
 
     /// <summary>
@@ -48,12 +48,12 @@ internal static class ProtectedAttributes {
     /// <param name="self">対象XElement。</param>
     /// <param name="localName">ノード名。</param>
     /// <param name="password">暗号化対象。</param>
-    /// <param name="clmKey">暗号化キー。</param>
-    internal static void WriteProtectedAttribute(XElement self, string localName, string password, string clmKey) {
+    /// <param name="key">暗号化キー。</param>
+    internal static void WriteProtectedAttribute(XElement self, string localName, string password, string key) {
         // An empty or null password writes no attribute at all, which the reader then reports as
         // empty.
         if (!string.IsNullOrEmpty(password)) {
-            self.Add(XmlUtil.CreateAttribute(localName, StringProtector.Encrypt(password, clmKey)));
+            self.Add(XmlUtil.CreateAttribute(localName, StringProtector.Encrypt(password, key)));
         }
     }
 }

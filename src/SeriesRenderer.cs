@@ -265,7 +265,7 @@ internal sealed class SeriesRenderer
         int lineWidth = (int)(GetChartContext().BarSpacing() / 2.0);
         int diameter = lineWidth < GetBarWidth() ? lineWidth : GetBarWidth();
         if (diameter < 1) diameter = 1;
-        int erasingDiameter = (diameter == 1 ? 2 : diameter);
+        int pointRadius = (diameter == 1 ? 2 : diameter);
 
         // Anti-aliasing is turned on only for thick lines and turned back off at the end, because
         // the Graphics object is shared with later drawing.
@@ -320,8 +320,8 @@ internal sealed class SeriesRenderer
             }
             else if (!nextHasValue)
             {
-                graph.FillEllipse(aBrush, RectangleUtil.FromEdges(pos - erasingDiameter, ypos - erasingDiameter,
-                                                                  pos + erasingDiameter, ypos + erasingDiameter));
+                graph.FillEllipse(aBrush, RectangleUtil.FromEdges(pos - pointRadius, ypos - pointRadius,
+                                                                  pos + pointRadius, ypos + pointRadius));
             }
 
             oldPos = pos;
@@ -344,7 +344,7 @@ internal sealed class SeriesRenderer
         int lineWidth = (int)(GetChartContext().BarSpacing() / 2.0);
         int diameter = lineWidth < GetBarWidth() ? lineWidth : GetBarWidth();
         if (diameter < 1) diameter = 1;
-        int erasingDiameter = (diameter == 1 ? 2 : diameter);
+        int pointRadius = (diameter == 1 ? 2 : diameter);
 
         if (diameter > 1)
         {
@@ -390,8 +390,8 @@ internal sealed class SeriesRenderer
             }
             else if (!nextHasValue)
             {
-                graph.FillEllipse(aBrush, RectangleUtil.FromEdges(xpos - erasingDiameter, pos - erasingDiameter,
-                                                                  xpos + erasingDiameter, pos + erasingDiameter));
+                graph.FillEllipse(aBrush, RectangleUtil.FromEdges(xpos - pointRadius, pos - pointRadius,
+                                                                  xpos + pointRadius, pos + pointRadius));
             }
 
             oldPos = pos;
